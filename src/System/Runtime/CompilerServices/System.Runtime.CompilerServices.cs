@@ -1,0 +1,16 @@
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Module, AllowMultiple = false, Inherited = false)]
+    internal sealed class RefSafetyRulesAttribute : Attribute
+    {
+        public readonly int Version;
+
+        /// <summary>
+        /// Stores the given integer unchanged in Version.
+        /// </summary>
+        public RefSafetyRulesAttribute(int b)
+        {
+            Version = b;
+        }
+    }
+}
