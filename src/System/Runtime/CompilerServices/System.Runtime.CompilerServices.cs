@@ -8,9 +8,9 @@ namespace System.Runtime.CompilerServices
         /// <summary>
         /// Stores the given integer unchanged in Version.
         /// </summary>
-        public RefSafetyRulesAttribute(int b)
+        public RefSafetyRulesAttribute(int version)
         {
-            Version = b;
+            Version = version;
         }
     }
 }
