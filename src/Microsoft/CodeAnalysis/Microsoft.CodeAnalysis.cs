@@ -5,7 +5,7 @@ namespace Microsoft.CodeAnalysis
     /// </summary>
     internal sealed class EmbeddedAttribute : System.Attribute
     {
-        public EmbeddedAttribute() : base()
+        public EmbeddedAttribute()
         {
         }
     }
