@@ -51,7 +51,7 @@ namespace CavernsFunLauncher
             }
             finally
             {
-                if (mutex != null) mutex.Dispose();
+                mutex.Dispose();
             }
         }
     }
